@@ -12,8 +12,9 @@ public static class Program
     ads.ShowFullScreenAd("3");
     Engine.Frame(0.2f);
 
-    Debug.Log("== The add-cash icon, tapped: the video, then +600 cash and the tip");
+    Debug.Log("== The add-cash icon: a tap beside it runs nothing; a tap on it plays the video, then +600 cash and the tip");
     ads.showAddCashIcon();
+    Engine.Frame(0.1f, new Touch { phase = TouchPhase.Began, position = new Vector2(10, 10) });
     Engine.Frame(0.1f, new Touch { phase = TouchPhase.Began, position = new Vector2(150, 80) });
     Engine.Frame(0.1f);
 
