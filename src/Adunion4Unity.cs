@@ -271,7 +271,7 @@ public class Adunion4Unity
   public long getFakeServerTime()
   {
     DateTime date1 = new DateTime(1970, 1, 1);
-    TimeSpan date2 = DateTime.Now - date1;
+    TimeSpan date2 = DateTime.UtcNow - date1;
     long endtimeLong = date2.Ticks / 10000000;
     return endtimeLong;
   }

@@ -276,8 +276,7 @@ public class JobTests
   [Fact]
   public void J13_ServerTimeIsThisMachinesClockInSeconds()
   {
-    DateTimeOffset now = DateTimeOffset.Now;
-    long expected = now.ToUnixTimeSeconds() + (long)now.Offset.TotalSeconds;
+    long expected = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     Assert.InRange(ads.getFakeServerTime(), expected - 1, expected + 2);
   }
 
