@@ -543,34 +543,32 @@ public class Adunion4Unity
 
   public void showlackCashDialog()
   {
-    var index = DialogIndex.MSGDIALOG;
     var param = new MsgDialogParam();
     param.msg = "Watch a video to get 600 cash";
     param.cb = () =>
     {
-      Instance.ShowVideoAd((13 + 5).ToString());
+      Instance.ShowVideoAd("18");
       AdVedioCallBack.Instance.SetCallback(() =>
       {
         SingletonMono<DataManager>.instance.AddMoney(600, 0);
         SingletonMono<MainUIControl>.instance.playerProfileUI.LoadData();
       });
     };
-    DialogManager.Show(index, param);
+    DialogManager.Show(DialogIndex.MSGDIALOG, param);
   }
   public void showlackGoldDialog()
   {
-    var index = DialogIndex.MSGDIALOG;
     var param = new MsgDialogParam();
     param.msg = "Watch a video to get 5 golds";
     param.cb = () =>
     {
-      Instance.ShowVideoAd((13 + 5).ToString());
+      Instance.ShowVideoAd("18");
       AdVedioCallBack.Instance.SetCallback(() =>
       {
         SingletonMono<DataManager>.instance.AddMoney(0, 5);
         SingletonMono<MainUIControl>.instance.playerProfileUI.LoadData();
       });
     };
-    DialogManager.Show(index, param);
+    DialogManager.Show(DialogIndex.MSGDIALOG, param);
   }
 }
