@@ -270,10 +270,9 @@ public class Adunion4Unity
   /// <returns>The fake server time.</returns>
   public long getFakeServerTime()
   {
-    DateTime date1 = new DateTime(1970, 1, 1);
-    TimeSpan date2 = DateTime.UtcNow - date1;
-    long endtimeLong = date2.Ticks / 10000000;
-    return endtimeLong;
+    DateTime epoch = new DateTime(1970, 1, 1);
+    TimeSpan sinceEpoch = DateTime.UtcNow - epoch;
+    return sinceEpoch.Ticks / TimeSpan.TicksPerSecond;
   }
 
 
