@@ -35,14 +35,14 @@ public class AdPayCallback : MonoBehaviour
     Debug.Log("+++AdPayCallback handleResult: " + result);
     if (!string.IsNullOrEmpty(result))
     {
-      string[] x = result.Split(',');
-      if (x[0].Equals("1"))
+      string[] parts = result.Split(',');
+      if (parts[0].Equals("1"))
       {
-        Debug.Log("+++AdPayCallback payid : " + x[1]);
-        Debug.Log("+++AdPayCallback payStr : " + x[2]);
+        Debug.Log("+++AdPayCallback payid : " + parts[1]);
+        Debug.Log("+++AdPayCallback payStr : " + parts[2]);
         if (callback != null)
         {
-          callback(int.Parse(x[1]));
+          callback(int.Parse(parts[1]));
           callback = null;
         }
       }

@@ -35,8 +35,8 @@ public class AdVedioCallBack : MonoBehaviour
     Debug.Log("+++AdVedioCallBack handleResult: " + result);
     if (!string.IsNullOrEmpty(result))
     {
-      int indexc = int.Parse(result);
-      if (indexc == 1)
+      int resultCode = int.Parse(result);
+      if (resultCode == 1)
       {
 
 

@@ -3,7 +3,7 @@ using System;
 
 public class Adunion4Unity
 {
-  readonly string AdndroidAdPackageName = "com.sdkcalloct.UnityCallOctOnline";
+  readonly string AndroidAdClassName = "com.sdkcalloct.UnityCallOctOnline";
   readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
   readonly string AndroidPayClassName = "paycom.payoctnew.PayCallOctOnline";
 
@@ -89,7 +89,7 @@ public class Adunion4Unity
 
     if (null == mAndroidAdClass)
     {
-      mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+      mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
     }
 
     if (null == mAndroidPayClass)
@@ -126,10 +126,10 @@ public class Adunion4Unity
 
 
 
-    var AdsReceiver = new GameObject();
-    AdsReceiver.name = "AdVedioCallBack";
-    SetHandleName(AdsReceiver.name);//发送广告消息通知
-    AdsReceiver.AddComponent<AdVedioCallBack>();
+    var adsReceiver = new GameObject();
+    adsReceiver.name = "AdVedioCallBack";
+    SetHandleName(adsReceiver.name);//发送广告消息通知
+    adsReceiver.AddComponent<AdVedioCallBack>();
 
     //初始化对支付消息进行监听
     var payReceiver = new GameObject();
@@ -370,13 +370,13 @@ public class Adunion4Unity
 
     Transform[] list = go.GetComponentsInChildren<Transform>();
 
-    string mm = "+++ GameObject " + go.name + " has childs as follow: ";
+    string message = "+++ GameObject " + go.name + " has childs as follow: ";
 
     foreach (Transform item in list)
     {
-      mm = mm + "\n" + item.name;
+      message = message + "\n" + item.name;
     }
-    Debug.Log(mm);
+    Debug.Log(message);
   }
 
   /**
@@ -387,7 +387,7 @@ public class Adunion4Unity
 
     Transform[] list = go.GetComponentsInChildren<Transform>();
 
-    string mm = "+++ GameObject " + go.name + " has childs as follow: ";
+    string message = "+++ GameObject " + go.name + " has childs as follow: ";
 
     foreach (Transform item in list)
     {
@@ -399,9 +399,9 @@ public class Adunion4Unity
           Debug.Log("+++ child [" + item.name + "] has been deactivated");
         }
       }
-      mm = mm + "\n" + item.name;
+      message = message + "\n" + item.name;
     }
-    Debug.Log(mm);
+    Debug.Log(message);
   }
 
 
@@ -414,13 +414,13 @@ public class Adunion4Unity
 
     Component[] list = go.GetComponents<Component>();
 
-    string mm = "+++ GameObject " + go.name + " has components as follow: ";
+    string message = "+++ GameObject " + go.name + " has components as follow: ";
 
     foreach (var item in list)
     {
-      mm = mm + "\n" + item.GetType();
+      message = message + "\n" + item.GetType();
     }
-    Debug.Log(mm);
+    Debug.Log(message);
   }
 
   public void plusLog(object obj)
