@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs of ../shared/JOBS.md, driven as the host drives them: Adunion4Unity.Instance, Engine.Frame with
+// The jobs, driven as the host drives them: Adunion4Unity.Instance, Engine.Frame with
 // taps, and the SDKs' answers coming back through UnitySendMessage.
 public class JobTests
 {
@@ -46,7 +46,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J1_StartMakesTheReceiversAndNamesThemToTheSdks()
+  public void StartMakesTheReceiversAndNamesThemToTheSdks()
   {
     Assert.Equal("AdVedioCallBack", com.sdkcalloct.UnityCallOctOnline.handleName);
     Assert.Equal("PayCallback", paycom.payoctnew.PayCallOctOnline.handleName);
@@ -55,7 +55,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J2_FullScreenAdIsShownAfterItsDelay()
+  public void FullScreenAdIsShownAfterItsDelay()
   {
     PlayerPrefs.SetInt("IS_ADS_FREE", 0);
     string early = Run(() => { ads.ShowFullScreenAd("3"); Engine.Frame(0.15f); });
@@ -67,7 +67,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J2_NoFullScreenAdOnceAdsAreFree()
+  public void NoFullScreenAdOnceAdsAreFree()
   {
     ads.SetAdFree();
     string output = Run(() => { ads.ShowFullScreenAd("3"); Engine.Frame(0.25f); });
@@ -76,7 +76,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J3_PauseAdAfterFiveSecondsWithoutTouchRestartedByATouchCancelledByStop()
+  public void PauseAdAfterFiveSecondsWithoutTouchRestartedByATouchCancelledByStop()
   {
     PlayerPrefs.SetInt("IS_ADS_FREE", 0);
     AdVedioCallBack.Instance.stratPauseTimer();
@@ -91,7 +91,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J4_WatchedVideoRunsTheCallbackOnce()
+  public void WatchedVideoRunsTheCallbackOnce()
   {
     int runs = 0;
     string output = Run(() => ads.ShowVideoAd("7"));
@@ -104,7 +104,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J4_EmptyOrOtherVideoResultsRunNothing()
+  public void EmptyOrOtherVideoResultsRunNothing()
   {
     int runs = 0;
     AdVedioCallBack.Instance.SetCallback(() => runs++);
@@ -114,7 +114,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J5_VideoIconTellsATapInsideFromOneBeside()
+  public void VideoIconTellsATapInsideFromOneBeside()
   {
     ads.ShowVideoIcon();
     Engine.Frame(0f, Tap(100, 100));
@@ -129,7 +129,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J5_IconHiddenForAWhileIsShownAgain()
+  public void IconHiddenForAWhileIsShownAgain()
   {
     ads.showAddCashIcon();
     ads.hideIconTemp();
@@ -141,7 +141,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J6_TapOnTheAddCashIconPaysOutAfterTheVideo()
+  public void TapOnTheAddCashIconPaysOutAfterTheVideo()
   {
     int before = Cash;
     ads.showAddCashIcon();
@@ -156,7 +156,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J7_VictoryX4IconPaysThreeMoreTimesTheVictoryCash()
+  public void VictoryX4IconPaysThreeMoreTimesTheVictoryCash()
   {
     int before = Cash;
     AdVedioCallBack.Instance.victoryCash = 100;
@@ -170,7 +170,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J7_TapBesideTheVictoryX4IconHidesIt()
+  public void TapBesideTheVictoryX4IconHidesIt()
   {
     int before = Cash;
     ads.showX4RewardIcon();
@@ -181,7 +181,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J8_ThirdSniperVideoUnlocksTheGunAndHidesItsIcon()
+  public void ThirdSniperVideoUnlocksTheGunAndHidesItsIcon()
   {
     new GameObject("Shop").AddComponent<ShopView>();
     ConfigManager.configGunCraf.records.RemoveAll(r => r.detail_id == 13);
@@ -206,7 +206,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J8_GiftIconOfAnOwnedGunStaysHidden()
+  public void GiftIconOfAnOwnedGunStaysHidden()
   {
     SingletonMono<DataManager>.instance.AddNewGun(2);
     PlayerPrefs.SetInt("ADS_COUNT_GiftAssultIcon", 0);
@@ -216,7 +216,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J9_LackCashAndGoldDialogsPayOutAfterTheVideo()
+  public void LackCashAndGoldDialogsPayOutAfterTheVideo()
   {
     DataManager data = SingletonMono<DataManager>.instance;
     int cash = data.cash, gold = data.gold;
@@ -232,7 +232,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J10_PaymentRunsTheCallbackOnlyWhenPaidAndOnce()
+  public void PaymentRunsTheCallbackOnlyWhenPaidAndOnce()
   {
     int paidRuns = 0, paidId = 0;
     AdPayCallback.Instance.SetCallback(id => { paidRuns++; paidId = id; });
@@ -257,7 +257,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J11_MessagesReachThePlayer()
+  public void MessagesReachThePlayer()
   {
     string output = Run(() => { ads.ShowToast("hello"); ads.Toast("note"); ads.ShowVideoRewardDlg(50); });
     Assert.Contains("toast: hello", output);
@@ -266,7 +266,7 @@ public class JobTests
   }
 
   [Fact]
-  public void J12_ShareAndExit()
+  public void ShareAndExit()
   {
     string output = Run(() => { ads.FbShare(); ads.ExitGame(); });
     Assert.Contains("share dialog shown", output);
@@ -274,14 +274,14 @@ public class JobTests
   }
 
   [Fact]
-  public void J13_ServerTimeIsThisMachinesClockInSeconds()
+  public void ServerTimeIsThisMachinesClockInSeconds()
   {
     long expected = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     Assert.InRange(ads.getFakeServerTime(), expected - 1, expected + 2);
   }
 
   [Fact]
-  public void J14_GameObjectHelpers()
+  public void GameObjectHelpers()
   {
     GameObject root = new GameObject("root");
     GameObject child = new GameObject("child");
